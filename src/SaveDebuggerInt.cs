@@ -1,0 +1,15 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Int row that shows and parses text.
+/// </summary>
+public class SaveDebuggerInt : SaveDebuggerVariable {
+	public InputField input;
+	public override void SetIntValue (int value) {
+		input.text = value.ToString ();
+	}
+	public override int GetIntValue () {
+		return int.Parse (input.text);
+	}
+}
