@@ -37,7 +37,8 @@ public enum State
 	Game,
 	EndGame,
 	Shop,
-	WorldSelector
+	WorldSelector,
+	OnStartSplash
 }
 
 public enum ColorType

@@ -121,7 +121,7 @@ public class SelfAds : MonoBehaviour {
             string[] adSelected = adArray[adsSelected[random]];
             if (adSelected.Length == LENGTH)
             {
-                if (orientation == Orientation.PORTRAIT)
+                if (orientation == Orientation.Portrait)
                 {
                     petitionURL = adSelected[PORTRAIT_ANDROID];
                 }

@@ -19,7 +19,7 @@ public class SkinManager : Singleton<SkinManager> {
 
 	public bool skinChanged = false;
 
-	protected override void Awake ()
+	public override void Awake ()
 	{
 		base.Awake ();
 		SaveManager.Instance.AddOnLoadListener (OnLoad);
