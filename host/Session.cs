@@ -26,7 +26,26 @@ namespace Host
             assets = new Assets();
             Engine.RegisterScene("00_LoadingScreen", () => LoadingScreenScene.Build(assets));
             Engine.RegisterScene("01_MainMenu", () => MainMenuScene.Build(assets, debugBuild));
-            Engine.LoadFirstScene("00_LoadingScreen");
+            Engine.RegisterScene("03_WorldSelection", () => WorldScenes.WorldSelection(assets));
+            for (int world = 1; world <= 3; world++)
+            {
+                int w = world;
+                Engine.RegisterScene(w + "0_World" + w, () => WorldScenes.LevelList(assets, w));
+            }
+            foreach (LevelObject level in assets.Levels)
+            {
+                bool editor = level.SceneName == editorScene, first = true;
+                Engine.RegisterScene(level.SceneName, () =>
+                {
+                    // The editor's play mode opens the level scene with the managers in it.
+                    if (editor && first) LoadingScreenScene.Managers(assets, State.MainMenu, true);
+                    first = false;
+                    LevelScene.Build(assets, level, debugBuild, editor);
+                });
+            }
+            if (editorScene != null && !assets.Levels.Any(l => l.SceneName == editorScene))
+                throw new ArgumentException("no level scene " + editorScene + "; the level scenes are " + string.Join(", ", assets.Levels.Select(l => l.SceneName)));
+            Engine.LoadFirstScene(editorScene ?? "00_LoadingScreen");
         }
 
         /// <summary>The settings the environment gives: GAME_DATA_DIR, GAME_VERSION, GAME_SIGN_IN and GAME_WEB_ROOT.</summary>

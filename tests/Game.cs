@@ -41,6 +41,26 @@ namespace Tests
 
         public string Show() => Session.Show();
 
+        public static PlayerManager Player => Find<PlayerManager>();
+
+        /// <summary>Runs frames until the condition holds, at most the given seconds; false if it never did.</summary>
+        public bool WaitUntil(System.Func<bool> condition, float seconds = 30)
+        {
+            for (int frame = 0; frame < seconds * Engine.FramesPerSecond; frame++)
+            {
+                if (condition()) return true;
+                Engine.Frame();
+            }
+            return condition();
+        }
+
+        /// <summary>Runs until the player has run to x.</summary>
+        public Game RunTo(float x)
+        {
+            Assert.True(WaitUntil(() => Player != null && Player.IsPlaying() && Player.transform.position.x >= x), "the player did not reach x " + x);
+            return this;
+        }
+
         public static T Find<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>();
 
         public static GameObject Active(string name) => Engine.Objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy);
