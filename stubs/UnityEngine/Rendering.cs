@@ -228,7 +228,6 @@ namespace UnityEngine
         {
             paused = false;
             isPlaying = false;
-            time = 0;
         }
 
         public void Pause()
@@ -249,7 +248,11 @@ namespace UnityEngine
             time += seconds;
             if (time < clip.length) return;
             if (loop && clip.length > 0) time %= clip.length;
-            else Stop();
+            else
+            {
+                Stop();
+                time = 0;
+            }
         }
     }
 
