@@ -184,9 +184,8 @@ namespace Host
                 s.AppendLine("player at " + p.x.ToString("0.00", CultureInfo.InvariantCulture) + ", " + p.y.ToString("0.00", CultureInfo.InvariantCulture) + " | colour " + player.colorType + (player.IsPlaying() ? " | running" : " | not running"));
             }
 
-            var persistent = Engine.Objects.Where(o => o.transform.parent == null && Engine.IsKept(o)).Select(o => o.name);
-            s.AppendLine("kept between scenes: " + string.Join(", ", persistent));
-            foreach (GameObject root in Engine.Objects.Where(o => o.transform.parent == null && !Engine.IsKept(o) && o.activeSelf))
+            if (Engine.GuiLabels.Count > 0) s.AppendLine("on screen: " + string.Join(" | ", Engine.GuiLabels));
+            foreach (GameObject root in Engine.Objects.Where(o => o.transform.parent == null && o.activeSelf))
                 Describe(root, 0, s);
             s.Append("buttons: " + string.Join(", ", Active.Where(o => o.GetComponent<Button>() is Button b && b.interactable).Select(o => o.name)));
             return s.ToString();
@@ -243,6 +242,7 @@ namespace Host
                 }
             Vector3 scale = go.transform.localScale;
             if (scale.x != 1 || scale.y != 1) parts.Add("scale " + scale.x.ToString("0.##", CultureInfo.InvariantCulture));
+            if (depth == 0 && Engine.IsKept(go)) parts.Insert(0, "(kept between scenes)");
             s.Append(new string(' ', depth * 2)).Append(go.name);
             foreach (string part in parts.Where(p => p.Length > 0)) s.Append("  ").Append(part);
             s.AppendLine();

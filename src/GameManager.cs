@@ -160,7 +160,8 @@ public class GameManager : Singleton<GameManager>
         }
       
         // levelsToUnlock is only set by LoadedOldVersion; each step calls Unlock on the "HEAVEN"
-        // level object once, and levelsBuyed is then reset to 0.
+        // level object once, then levelsBuyed and levelsToUnlock are reset to 0 so a later load
+        // does not unlock again.
         if(levelsToUnlock > 0)
         {
             for (int i = 0; i < levelObjects.Length; i++)
@@ -174,6 +175,7 @@ public class GameManager : Singleton<GameManager>
             }
 
             saveManager.saveData.levelsBuyed = 0;
+            levelsToUnlock = 0;
         }
     }
 

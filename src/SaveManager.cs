@@ -474,6 +474,7 @@ public class SaveManager : Singleton<SaveManager> {
     void OldVersionDetected() {
         SaveDebug("Old version detected");
         oldVersion = true;
+        GameManager.Instance.LoadedOldVersion();
     }
     #endregion
     #endregion

@@ -47,6 +47,9 @@ namespace UnityEngine
         public static int ErrorCount => errorCount;
         public static IEnumerable<GameObject> Objects => objects.Where(o => !o.destroyed).ToArray();
 
+        /// <summary>The labels OnGUI drew in the last frame.</summary>
+        public static IReadOnlyList<string> GuiLabels => GUI.labels;
+
         /// <summary>Whether an object is kept between scenes (DontDestroyOnLoad).</summary>
         public static bool IsKept(GameObject go) => go.transform.parent == null ? go.scene == null : IsKept(go.transform.parent.gameObject);
 
