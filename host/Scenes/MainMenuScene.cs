@@ -114,9 +114,9 @@ namespace Host
                     s.imgPlayerBlack = Image("PlayerSkinBlack" + n, p);
                     s.imgFrame = Image("PlayerSkinFrame" + n, p, a.Sprite("Frame"));
                     s.txtSelected = Text("PlayerSkinSelected" + n, p, "Selected").gameObject;
-                    s.txtPrice = Text("PlayerSkinPrice" + n, p);
                     s.btSelect = Button("SelectPlayerSkin" + n, p);
                     s.btBuy = Button("BuyPlayerSkin" + n, p);
+                    s.txtPrice = Text("PlayerSkinPrice" + n, s.btBuy.gameObject);
                 });
                 panels[i] = p.transform;
             }
@@ -206,11 +206,11 @@ namespace Host
 
                 m.explorerButton = Button("Explorer", shop);
                 m.imgPriceExplorer = Image("ExplorerPriceImage", m.explorerButton.gameObject, a.Sprite("Price")).gameObject;
-                m.priceExplorerButton = Text("ExplorerButtonPrice", m.explorerButton.gameObject);
+                m.priceExplorerButton = Text("ExplorerButtonPrice", m.imgPriceExplorer);
                 m.acquiredExplorer = Text("ExplorerAcquired", m.explorerButton.gameObject, "Acquired", false).gameObject;
                 m.collectorButton = Button("Collector", shop);
                 m.imgPriceCollector = Image("CollectorPriceImage", m.collectorButton.gameObject, a.Sprite("Price")).gameObject;
-                m.priceCollectorButton = Text("CollectorButtonPrice", m.collectorButton.gameObject);
+                m.priceCollectorButton = Text("CollectorButtonPrice", m.imgPriceCollector);
                 m.acquiredCollector = Text("CollectorAcquired", m.collectorButton.gameObject, "Acquired", false).gameObject;
                 m.imgPriceNoAds = Image("NoAdsPriceImage", noAds.gameObject, a.Sprite("Price")).gameObject;
                 m.priceNoAds = Text("NoAdsButtonPrice", noAds.gameObject);
