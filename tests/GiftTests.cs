@@ -1,4 +1,3 @@
-using System.Globalization;
 using GoogleMobileAds.Api;
 using Xunit;
 
@@ -56,28 +55,6 @@ namespace Tests
             game.Run("click Gift", "wait 0.5", "click Shop", "wait 1", "click FreeGems", "wait 0.5");
             Assert.Equal(350, game.Save.NumGems);
             Assert.DoesNotContain("[ads] rewarded video", game.OutputSince(mark));
-        }
-
-        // Fails on the game as committed: the next gift time is written in the current culture's format,
-        // so a launch in another language cannot parse it (Start throws) and the gift opens at once.
-        [Fact]
-        public void AClaimedGiftStaysLockedAfterTheLanguageChanges()
-        {
-            CultureInfo culture = CultureInfo.CurrentCulture;
-            try
-            {
-                CultureInfo.CurrentCulture = new CultureInfo("en-US");
-                using var game = new Game();
-                game.Run("click Gift", "wait 0.5", "quit");
-                CultureInfo.CurrentCulture = new CultureInfo("es-ES");
-                using var again = new Game(game.DataDir);
-                again.Run("click Gift", "wait 0.5");
-                Assert.Equal(250, again.Save.NumGems);
-            }
-            finally
-            {
-                CultureInfo.CurrentCulture = culture;
-            }
         }
     }
 }

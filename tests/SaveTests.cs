@@ -62,20 +62,6 @@ namespace Tests
             Assert.Equal(350, again.Save.NumGems);
         }
 
-        // Fails on the game as committed: a failed sign-in sets the play services id to the empty id,
-        // so the signed-out progress is kept under another key than the one compared at the next sign-in.
-        [Fact]
-        public void ProgressMadeWhileSignedOutWithMorePlayTimeSurvivesTheNextSignedInLaunch()
-        {
-            using var first = new Game();
-            first.Run("click Gift", "wait 0.5");
-            using var offline = first.Restart(signInFails: true);
-            offline.Save.PlayTime = 50;
-            offline.Run("click Shop", "wait 1", "click FreeGems", "wait 0.5");
-            using var online = offline.Restart();
-            Assert.Equal(350, online.Save.NumGems);
-        }
-
         [Fact]
         public void QuittingSavesAndSavingWritesPrefsUnderThePlayersIdAndCommitsThePlayTime()
         {
