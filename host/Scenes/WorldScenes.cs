@@ -34,7 +34,9 @@ namespace Host
                     e.world1 = world[0].transform;
                     e.world2 = world[1].transform;
                     e.world3 = world[2].transform;
+                    // Clear until a zoom fades it in over the map.
                     e.imgBackground = Image("WorldBackground", canvas, a.Sprite("WorldBackground"));
+                    e.imgBackground.color = new Color(1f, 1f, 1f, 0f);
                 });
                 w.btWorld3 = world[2];
                 w.detailsWorld1 = Text("DetailsWorld1", world[0].gameObject);
