@@ -27,6 +27,8 @@ namespace Tests
             Assert.DoesNotContain("LevelNumber2", list);
             Assert.Contains("Level3  [button, not interactable]", list);
             Assert.Contains("LevelScrollbar  slider 1.00", list);
+            Game.Active("LevelList").GetComponent<UnityEngine.UI.ScrollRect>().verticalNormalizedPosition = 0.25f;
+            Assert.Contains("LevelScrollbar  slider 0.25", game.Show());
 
             game.Run("click Level1", "wait 0.5");
             string info = game.Show();

@@ -163,7 +163,7 @@ namespace Host
         }
 
         /// <summary>The gem purchase dialog; it hides itself through its slide-down window.</summary>
-        static BuyScript BuyDialog(Assets a, TextMeshProUGUI rewardGems)
+        internal static BuyScript BuyDialog(Assets a, TextMeshProUGUI rewardGems)
         {
             GameObject canvas = Canvas("CanvasBuy").gameObject;
             GameObject dialog = Obj("BuyDialog", canvas, false);

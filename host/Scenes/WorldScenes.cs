@@ -67,20 +67,7 @@ namespace Host
             TextMeshProUGUI gems = Text("Gems", panel);
 
             // The buy dialog writes the new gem count back to this scene's counter.
-            GameObject buyCanvas = Canvas("CanvasBuy").gameObject;
-            GameObject dialog = Obj("BuyDialog", buyCanvas, false);
-            Image backdrop = Image("BuyBackdrop", dialog, a.Sprite("Backdrop"));
-            GameObject window = Obj("BuyWindow", dialog);
-            BuyScript buy = dialog.Add<BuyScript>(b =>
-            {
-                b.nameText = Text("BuyName", window);
-                b.moneyText = Text("BuyMoney", window);
-                b.costText = Text("BuyCost", window);
-                b.gemsTextReward = gems;
-                b.pnlDown = window.Add<PanelDownAnimation>(p => p.imgBackground = backdrop);
-            });
-            Button("Buy", window, buy.TryToBuy);
-            Button("CloseBuy", window, buy.PressClose);
+            BuyScript buy = MainMenuScene.BuyDialog(a, gems);
 
             GameObject rateCanvas = Canvas("CanvasRateUs", null, false).gameObject;
             RateUsScript rateUs = rateCanvas.Add<RateUsScript>();
@@ -110,8 +97,9 @@ namespace Host
             Button("CloseLevelInfo", info, levelInfo.OpenBack);
 
             GameObject list = Obj("LevelList", panel);
-            list.Add<ScrollRect>();
+            ScrollRect scroll = list.Add<ScrollRect>();
             ScrollbarScript scrollbar = list.Add<ScrollbarScript>(s => s.slider = Obj("LevelScrollbar", panel).Add<Slider>());
+            scroll.onValueChanged.AddListener(position => scrollbar.UpdateScrollbar());
 
             LevelSelector selector = canvas.Add<LevelSelector>(s =>
             {

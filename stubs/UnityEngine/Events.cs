@@ -6,6 +6,8 @@ namespace UnityEngine.Events
 {
     public delegate void UnityAction();
 
+    public delegate void UnityAction<T0>(T0 arg0);
+
     [Serializable]
     public class UnityEvent
     {
@@ -25,6 +27,19 @@ namespace UnityEngine.Events
             var copy = (UnityEvent)Activator.CreateInstance(GetType());
             copy.listeners.AddRange(listeners);
             return copy;
+        }
+    }
+
+    [Serializable]
+    public class UnityEvent<T0>
+    {
+        readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
+
+        public void AddListener(UnityAction<T0> call) => listeners.Add(call);
+
+        public void Invoke(T0 arg0)
+        {
+            foreach (UnityAction<T0> call in listeners.ToArray()) call(arg0);
         }
     }
 }

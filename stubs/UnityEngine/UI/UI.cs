@@ -71,6 +71,22 @@ namespace UnityEngine.UI
 
     public class ScrollRect : UIBehaviour
     {
-        public float verticalNormalizedPosition { get; set; } = 1f;
+        float position = 1f;
+
+        public ScrollRectEvent onValueChanged { get; set; } = new ScrollRectEvent();
+
+        /// <summary>Scrolling the list (by a drag, or by setting the position) tells onValueChanged.</summary>
+        public float verticalNormalizedPosition
+        {
+            get => position;
+            set
+            {
+                if (position == value) return;
+                position = value;
+                onValueChanged.Invoke(new Vector2(0, value));
+            }
+        }
+
+        public class ScrollRectEvent : UnityEvent<Vector2> { }
     }
 }
