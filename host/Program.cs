@@ -20,7 +20,16 @@ namespace Host
                 }
             }
 
-            var session = new Session(Session.SettingsFromEnvironment(), debugBuild, editorScene);
+            Session session;
+            try
+            {
+                session = new Session(Session.SettingsFromEnvironment(), debugBuild, editorScene);
+            }
+            catch (ArgumentException e)
+            {
+                Console.Error.WriteLine(e.Message);
+                return 2;
+            }
             string line;
             while ((line = Console.ReadLine()) != null)
                 if (!session.Execute(line)) return 0;

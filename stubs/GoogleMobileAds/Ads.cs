@@ -17,17 +17,22 @@ namespace GoogleMobileAds.Api
 
         public static void Initialize(string appId) => Engine.Print("[ads] initialised, app " + appId);
 
-        internal static bool Load(string kind, string adUnitId, Action loaded, Action<AdFailedToLoadEventArgs> failed)
+        /// <summary>Loads an ad at once; false when loading fails.</summary>
+        internal static bool Load(string ad)
         {
-            if (TestLoadFailure)
+            Engine.Print("[ads] " + ad + (TestLoadFailure ? " failed to load: no fill" : " loaded"));
+            return !TestLoadFailure;
+        }
+
+        /// <summary>Shows a loaded ad: it opens now and closes on the next frame.</summary>
+        internal static void Show(string ad, string ending, Action closed)
+        {
+            Engine.Print("[ads] " + ad + " shown");
+            Engine.Defer(() =>
             {
-                Engine.Print("[ads] " + kind + " " + adUnitId + " failed to load: no fill");
-                failed(new AdFailedToLoadEventArgs { Message = "No fill" });
-                return false;
-            }
-            Engine.Print("[ads] " + kind + " " + adUnitId + " loaded");
-            loaded();
-            return true;
+                Engine.Print("[ads] " + ad + " " + ending);
+                closed();
+            });
         }
     }
 
@@ -39,33 +44,22 @@ namespace GoogleMobileAds.Api
         }
     }
 
-    public class AdFailedToLoadEventArgs : EventArgs
-    {
-        public string Message { get; set; }
-    }
+    public class AdFailedToLoadEventArgs : EventArgs { }
 
     public class CustomNativeEventArgs : EventArgs { }
 
-    public class Reward : EventArgs
-    {
-        public string Type { get; set; }
-        public double Amount { get; set; }
-    }
+    public class Reward : EventArgs { }
 
     public class InterstitialAd
     {
         readonly string adUnitId;
         bool loaded;
 
-        public event EventHandler<EventArgs> OnAdLoaded;
-        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
-        public event EventHandler<EventArgs> OnAdOpening;
         public event EventHandler<EventArgs> OnAdClosed;
 
         public InterstitialAd(string adUnitId) { this.adUnitId = adUnitId; }
 
-        public void LoadAd(AdRequest request) =>
-            loaded = MobileAds.Load("interstitial", adUnitId, () => OnAdLoaded?.Invoke(this, EventArgs.Empty), e => OnAdFailedToLoad?.Invoke(this, e));
+        public void LoadAd(AdRequest request) => loaded = MobileAds.Load("interstitial " + adUnitId);
 
         public bool IsLoaded() => loaded;
 
@@ -73,13 +67,7 @@ namespace GoogleMobileAds.Api
         {
             if (!loaded) return;
             loaded = false;
-            Engine.Print("[ads] interstitial " + adUnitId + " shown");
-            OnAdOpening?.Invoke(this, EventArgs.Empty);
-            Engine.Defer(() =>
-            {
-                Engine.Print("[ads] interstitial " + adUnitId + " closed");
-                OnAdClosed?.Invoke(this, EventArgs.Empty);
-            });
+            MobileAds.Show("interstitial " + adUnitId, "closed", () => OnAdClosed?.Invoke(this, EventArgs.Empty));
         }
 
         public void Destroy() => loaded = false;
@@ -93,16 +81,13 @@ namespace GoogleMobileAds.Api
 
         public static RewardBasedVideoAd Instance => instance ?? (instance = new RewardBasedVideoAd());
 
-        public event EventHandler<EventArgs> OnAdLoaded;
-        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
-        public event EventHandler<EventArgs> OnAdOpening;
         public event EventHandler<Reward> OnAdRewarded;
         public event EventHandler<EventArgs> OnAdClosed;
 
         public void LoadAd(AdRequest request, string adUnitId)
         {
             this.adUnitId = adUnitId;
-            loaded = MobileAds.Load("rewarded video", adUnitId, () => OnAdLoaded?.Invoke(this, EventArgs.Empty), e => OnAdFailedToLoad?.Invoke(this, e));
+            loaded = MobileAds.Load("rewarded video " + adUnitId);
         }
 
         public bool IsLoaded() => loaded;
@@ -111,12 +96,9 @@ namespace GoogleMobileAds.Api
         {
             if (!loaded) return;
             loaded = false;
-            Engine.Print("[ads] rewarded video " + adUnitId + " shown");
-            OnAdOpening?.Invoke(this, EventArgs.Empty);
-            Engine.Defer(() =>
+            MobileAds.Show("rewarded video " + adUnitId, "watched to the end, reward given", () =>
             {
-                Engine.Print("[ads] rewarded video " + adUnitId + " watched to the end, reward given");
-                OnAdRewarded?.Invoke(this, new Reward { Type = "reward", Amount = 1 });
+                OnAdRewarded?.Invoke(this, new Reward());
                 OnAdClosed?.Invoke(this, EventArgs.Empty);
             });
         }

@@ -24,9 +24,6 @@ namespace GooglePlayGames.BasicApi
 
     public class Achievement
     {
-        public string Id { get; internal set; }
-        public int CurrentSteps { get; internal set; }
-        public int TotalSteps { get; internal set; }
         public bool IsUnlocked { get; internal set; }
     }
 
@@ -38,7 +35,6 @@ namespace GooglePlayGames.BasicApi
 
     public class LeaderboardScoreData
     {
-        public string Id { get; internal set; }
         public IScore PlayerScore { get; internal set; }
     }
 
@@ -102,7 +98,6 @@ namespace GooglePlayGames.BasicApi.SavedGame
     public interface ISavedGameMetadata
     {
         string Filename { get; }
-        string Description { get; }
         TimeSpan TotalTimePlayed { get; }
     }
 

@@ -69,7 +69,7 @@ namespace GooglePlayGames
         public Achievement GetAchievement(string achievementId)
         {
             Load<int>("achievements.json").TryGetValue(achievementId, out int steps);
-            return new Achievement { Id = achievementId, CurrentSteps = steps, TotalSteps = 100, IsUnlocked = steps >= 100 };
+            return new Achievement { IsUnlocked = steps >= 100 };
         }
 
         void SetSteps(string achievementId, int steps, Action<bool> callback)
@@ -109,7 +109,7 @@ namespace GooglePlayGames
             LeaderboardTimeSpan timeSpan, Action<LeaderboardScoreData> callback)
         {
             Load<long>("leaderboards.json").TryGetValue(leaderboardId, out long best);
-            var data = new LeaderboardScoreData { Id = leaderboardId, PlayerScore = new PlayGamesScore { userID = id, value = best } };
+            var data = new LeaderboardScoreData { PlayerScore = new PlayGamesScore { userID = id, value = best } };
             Engine.Defer(() => callback(data));
         }
 
@@ -168,7 +168,7 @@ namespace GooglePlayGames
             {
                 Filename = metadata.Filename,
                 TotalTimePlayed = updateForMetadata.UpdatedPlayedTime ?? metadata.TotalTimePlayed,
-                Description = updateForMetadata.UpdatedDescription ?? metadata.Description
+                Description = updateForMetadata.UpdatedDescription ?? ((Metadata)metadata).Description
             };
             string path = SavePath(metadata.Filename);
             Directory.CreateDirectory(Path.GetDirectoryName(path));

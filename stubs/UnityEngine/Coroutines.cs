@@ -53,7 +53,7 @@ namespace UnityEngine
         public void AddField(string fieldName, string value) => fields.Add(new KeyValuePair<string, string>(fieldName, value));
     }
 
-    public class WWW : IDisposable
+    public class WWW
     {
         byte[] bytes;
 
@@ -93,7 +93,5 @@ namespace UnityEngine
                 return new Texture2D(w, h, TextureFormat.RGBA32, false) { name = Path.GetFileName(new Uri(url).AbsolutePath) };
             }
         }
-
-        public void Dispose() { }
     }
 }

@@ -14,7 +14,6 @@ namespace UnityEngine
         public static float deltaTime => inFixedStep ? fixedDeltaTime : frameDelta * timeScale;
         public static float unscaledDeltaTime => frameDelta;
         public static float time => scaledTime;
-        public static float unscaledTime => unscaled;
     }
 
     public static class Debug
@@ -35,10 +34,6 @@ namespace UnityEngine
         Basque,
         Catalan,
         English,
-        French,
-        German,
-        Italian,
-        Portuguese,
         Spanish,
         Unknown
     }
@@ -60,10 +55,6 @@ namespace UnityEngine
                     case "es": return SystemLanguage.Spanish;
                     case "ca": return SystemLanguage.Catalan;
                     case "eu": return SystemLanguage.Basque;
-                    case "fr": return SystemLanguage.French;
-                    case "de": return SystemLanguage.German;
-                    case "it": return SystemLanguage.Italian;
-                    case "pt": return SystemLanguage.Portuguese;
                     case "en": case "iv": return SystemLanguage.English;
                     default: return SystemLanguage.Unknown;
                 }
@@ -107,10 +98,8 @@ namespace UnityEngine
     public enum TouchPhase
     {
         Began,
-        Moved,
         Stationary,
-        Ended,
-        Canceled
+        Ended
     }
 
     public struct Touch

@@ -62,14 +62,11 @@ namespace UnityEngine.Purchasing
         public ProductMetadata metadata { get; internal set; }
         public bool availableToPurchase { get; internal set; }
         public bool hasReceipt { get; internal set; }
-        public string receipt { get; internal set; }
     }
 
     public class ProductCollection
     {
         internal readonly List<Product> list = new List<Product>();
-
-        public Product[] all => list.ToArray();
 
         public Product WithID(string id) => list.FirstOrDefault(p => p.definition.id == id);
     }
@@ -161,8 +158,7 @@ namespace UnityEngine.Purchasing
                         definition = d,
                         metadata = new ProductMetadata { localizedPriceString = price ?? "" },
                         availableToPurchase = listed,
-                        hasReceipt = owned,
-                        receipt = owned ? Receipt(d.id) : null
+                        hasReceipt = owned
                     });
                 }
                 if (!products.list.Any(p => p.availableToPurchase))
@@ -174,8 +170,6 @@ namespace UnityEngine.Purchasing
                 Print("initialised: " + string.Join(", ", products.list.Select(p => p.definition.id + " " + (p.availableToPurchase ? p.metadata.localizedPriceString : "unavailable") + (p.hasReceipt ? " (owned)" : ""))));
                 listener.OnInitialized(this, this);
             }
-
-            static string Receipt(string id) => "{\"Store\":\"GooglePlay\",\"ProductId\":\"" + id + "\"}";
 
             public void InitiatePurchase(Product product)
             {
@@ -195,7 +189,6 @@ namespace UnityEngine.Purchasing
             void Deliver(Product product)
             {
                 product.hasReceipt = true;
-                product.receipt = Receipt(product.definition.id);
                 Print("purchase of " + product.definition.id + " paid");
                 listener.ProcessPurchase(new PurchaseEventArgs { purchasedProduct = product });
             }
