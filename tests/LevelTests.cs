@@ -179,7 +179,10 @@ namespace Tests
                 using Game game = PlayHeaven(s => s.NoAdsBought = noAds);
                 game.RunTo(11);
                 Assert.True(game.WaitUntil(() => Game.Active("CanvasCheckpoint") != null, 5));
-                game.Run("wait 91", "click CloseCheckpoint", "wait 0.1");
+                game.Run("wait 91", "click CloseCheckpoint");
+                Assert.Equal(noAds ? 0 : -80, Game.Find<AudioManager>().mixer.exposed["MusicVolume"]);
+                game.Run("wait 0.1");
+                Assert.Equal(0, Game.Find<AudioManager>().mixer.exposed["MusicVolume"]);
                 Assert.Equal(!noAds, game.Output.Contains("[ads] interstitial YOUR_INTERSTITIAL_ID shown"));
                 Assert.Equal(!noAds, Game.Active("CanvasPause") != null);
             }
