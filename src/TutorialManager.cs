@@ -114,11 +114,11 @@ public class TutorialManager : MonoBehaviour {
 	/// <summary>
 	/// After a death, returns to the step for the current checkpoint (1 is colours, 2 is collision,
 	/// otherwise jump) and resets every TutorialStep child so its trigger can fire again. It does
-	/// nothing while still on the first step.
+	/// nothing before Start or while still on the first step.
 	/// </summary>
 	public void Reset ()
 	{
-		if (actualStep != StepTutorial.Jump) {
+		if (actualStep != StepTutorial.None && actualStep != StepTutorial.Jump) {
 			if (levelManager._currentCheckpoint == 1) {
 				NextStep (StepTutorial.ChangeColor);
 				player.ActivateColorControl (true);

@@ -214,6 +214,7 @@ namespace Tests
             Assert.True(game.WaitUntil(() => Play.GetIsLevelCompleted(), 10));
             Assert.True(game.Save.hasPlayTutorial);
             Assert.Contains("achievement ACHIEVEMENT_ID_NEWBIE unlocked", game.Output);
+            Assert.DoesNotContain("[exception]", game.Output);
         }
 
         [Fact]
