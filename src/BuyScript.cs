@@ -62,7 +62,7 @@ public class BuyScript : MonoBehaviour {
     }
 
     public void PressClose() {
-        if (_boolFunction != null)
+        if (_boolFunction != null && !clicked)
             _boolFunction(false);
 
         clicked = true;

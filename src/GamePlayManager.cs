@@ -354,7 +354,10 @@ public class GamePlayManager : Singleton<GamePlayManager>
                     {
                         isCompleteP2++;
                     }
-                    starsP2 += info[i].MaxStars;
+                    if (info[i].MaxStars >= 2)
+                    {
+                        starsP2 += info[i].MaxStars;
+                    }
                 }
                 else if (i > 12 && i < 19)
                 {

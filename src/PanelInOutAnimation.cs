@@ -108,7 +108,7 @@ public class PanelInOutAnimation : MonoBehaviour
 		// The target is read after the scale is reset to 1, so with the defaults it is 6.
 		LeanTween.scale (gameObject, new Vector3 (transform.localScale.x + scaleValue, transform.localScale.y + scaleValue, 1f), scaleTime).setEase(easeType).setOnComplete (delegate() {
 			LeanTween.cancel (gameObject);
-			transform.localScale = new Vector3 (transform.localScale.x + scaleValue, transform.localScale.y + scaleValue, 1f);
+			transform.localScale = new Vector3 (1f + scaleValue, 1f + scaleValue, 1f);
 			if(cnvGroup != null)
 				cnvGroup.alpha = 0f;
 			if(endCallBacks != null)

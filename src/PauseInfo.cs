@@ -92,10 +92,9 @@ public class PauseInfo : MonoBehaviour {
         gpm.ResetStars();
 
         Dictionary<string, object> dic = new Dictionary<string, object>();
-        dic.Add("best_percentaje", percentaje.text);
+        dic.Add("best_percentaje", bestPercentaje);
         dic.Add("nTries", nTries);
 
-        // best_percentaje sends the current run's shown text, not the stored best.
         AnalyticsEvent.LevelQuit(lvlName.text, dic);
 
         // Six levels per world, so world 2 level 3 gives 9; level 0 of world 1 gives 0 and the max

@@ -63,7 +63,7 @@ public class PlayerAnimations : MonoBehaviour
             
             if (nextFrameRun != currentRun)
             {
-                _spriteRenderer.sprite = spritesRun[currentRun];
+                _spriteRenderer.sprite = spritesRun[nextFrameRun];
                 currentRun = nextFrameRun;
             }
         }
@@ -79,7 +79,7 @@ public class PlayerAnimations : MonoBehaviour
 
             if (nextFrameJump != currentJump)
             {
-                _spriteRenderer.sprite = spritesJump[currentJump];
+                _spriteRenderer.sprite = spritesJump[nextFrameJump];
                 currentJump = nextFrameJump;
             }
         }

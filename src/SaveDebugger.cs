@@ -140,8 +140,8 @@ public class SaveDebugger : MonoBehaviour {
 		}
 	}
 	/// <summary>
-	/// Writes the row values into the live save object; the typed getters parse text, so bad input
-	/// throws here.
+	/// Writes the row values into the live save object; the typed getters parse text, so a cleared or
+	/// non-numeric number field writes 0.
 	/// </summary>
 	void UpdateValues () {
 		SaveData saveData = SaveManager.Instance.saveData;

@@ -10,6 +10,8 @@ public class SaveDebuggerFloat : SaveDebuggerVariable {
 		input.text = value.ToString ();
 	}
 	public override float GetFloatValue () {
-		return float.Parse (input.text);
+		float value;
+		float.TryParse (input.text, out value);
+		return value;
 	}
 }

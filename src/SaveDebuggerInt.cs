@@ -10,6 +10,8 @@ public class SaveDebuggerInt : SaveDebuggerVariable {
 		input.text = value.ToString ();
 	}
 	public override int GetIntValue () {
-		return int.Parse (input.text);
+		int value;
+		int.TryParse (input.text, out value);
+		return value;
 	}
 }

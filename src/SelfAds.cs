@@ -29,7 +29,7 @@ public class SelfAds : MonoBehaviour {
     public Sprite androidImg;
 
     public Image image;
-    private string adName;
+    private string adName = string.Empty;
 
     private string insertSelfAdsInfo = "http://ads.example/SelfAds/InsertSelfAdsInfo.php";
     private string insertSelfAdsDownload = "http://ads.example/SelfAds/InsertSelfAdsInfoDownload.php";
@@ -129,6 +129,10 @@ public class SelfAds : MonoBehaviour {
                 {
                     petitionURL = adSelected[LANDSCAPE_ANDROID];
                 }
+            }
+            else
+            {
+                yield break;
             }
 
             WWW webImg = new WWW(petitionURL);

@@ -30,8 +30,8 @@ public class ShareButtonScript : MonoBehaviour
 	public void ButtonShare ()
 	{
 		if (GetComponent<Button> ().interactable) {
-			buttonShare.enabled = false;
 			if (!_isProcessing) {
+				buttonShare.enabled = false;
 				GetComponent<Button> ().interactable = false;
 
 				foreach (GameObject g in _hiddenObjects) {
@@ -94,6 +94,7 @@ public class ShareButtonScript : MonoBehaviour
 		string destination = Path.Combine (Application.persistentDataPath, System.DateTime.Now.ToString ("yyyy-MM-dd-HHmmss") + ".png");
 
 		File.WriteAllBytes (destination, dataToSave);
+		Object.DestroyObject (screenTexture);
 
 		_natShare.Share (text, destination, string.Empty, string.Empty);
 		_isProcessing = false;

@@ -38,6 +38,8 @@ public class SkinManager : Singleton<SkinManager> {
 			{
 				colorA = skinData.skinItems[i].colorA;
 				colorB = skinData.skinItems[i].colorB;
+				matColorA.color = colorA;
+				matColorB.color = colorB;
 
 				break;
 			}

@@ -29,6 +29,7 @@ namespace Tests
             Assert.Equal(1, again.Save.equipedSkin);
             Assert.Equal(50, again.Save.NumGems);
             Assert.Equal(Skin(1).colorB, SkinManager.colorB);
+            Assert.Equal(Skin(1).colorB, Game.Find<SkinManager>().matColorB.color);
         }
 
         [Fact]

@@ -31,10 +31,11 @@ namespace Tests
                 Assert.Null(Game.Active("OpenSaveDebugger"));
 
             using var game = new Game(debugBuild: true);
-            game.Run("click OpenSaveDebugger", "type NumGems 1234", "click SaveLocal");
+            game.Run("click OpenSaveDebugger", "type NumGems 1234", "type NumJumps x", "type PlayTime", "type levelsBuyed 3", "click SaveLocal");
             Assert.Contains("\"hasPlayTutorial\"", game.Show());
             Game again = game.Restart(debugBuild: true);
             Assert.Equal(1234, again.Save.NumGems);
+            Assert.Equal(3, again.Save.levelsBuyed);
         }
 
         [Fact]
