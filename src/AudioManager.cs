@@ -52,8 +52,8 @@ public class AudioManager : Singleton<AudioManager>
     void Awake ()
     {
         base.Awake();
-        Singleton<SaveManager>.Instance.AddOnSaveListener(new SaveLoadListener(OnSave));
-        Singleton<SaveManager>.Instance.AddOnLoadListener(new SaveLoadListener(OnLoad));
+        Singleton<SaveManager>.Instance.AddOnSaveListener(OnSave);
+        Singleton<SaveManager>.Instance.AddOnLoadListener(OnLoad);
     }
 
     private void Start()

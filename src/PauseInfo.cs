@@ -106,7 +106,7 @@ public class PauseInfo : MonoBehaviour {
             FirebaseAnalytics.EventLevelEnd,
             new Parameter(FirebaseAnalytics.ParameterLevel, level),
             new Parameter(FirebaseAnalytics.ParameterCurrency, gpm._nPickUpGems),
-            new Parameter(FirebaseAnalytics.ParameterQuantity, (int)(gpm._nTries-1)),
+            new Parameter(FirebaseAnalytics.ParameterQuantity, gpm._nTries-1),
             new Parameter(FirebaseAnalytics.ParameterValue, gpm.GetBestPercentaje()));
 
         // World 0 has no case, so no scene opens from pause there.
