@@ -36,17 +36,17 @@ public class CreatePont : MonoBehaviour
     void CreatePointJump()
     {
         // Parenting markers under this transform is what lets Clear find them all.
-        GameObject obj = Instantiate(prefabJump, playerTransform.position, Quaternion.Euler(0, 0, 0),transform);
+        Instantiate(prefabJump, playerTransform.position, Quaternion.Euler(0, 0, 0),transform);
             
     }
      void CreatePointColor()
      {
-          GameObject obj = Instantiate(prefabColor, playerTransform.position, Quaternion.Euler(0, 0, 0),transform);
+          Instantiate(prefabColor, playerTransform.position, Quaternion.Euler(0, 0, 0),transform);
             
      }
       void CreatePointDropDown()
       {
-           GameObject obj = Instantiate(prefabDownDown, playerTransform.position, Quaternion.Euler(0, 0, 0),transform);
+           Instantiate(prefabDownDown, playerTransform.position, Quaternion.Euler(0, 0, 0),transform);
             
       }
       void Clear()

@@ -182,8 +182,6 @@ public class GameManager : Singleton<GameManager>
 
     public void LoadedOldVersion()
     {
-        SaveManager saveManager = SaveManager.Instance;
-
         // Counts levelsBuyed plus every level after index 0 with Percentaje exactly 1.0, then adds
         // 2; for example 3 bought and 4 completed gives 9.
         levelsToUnlock = GetLevelsUnlocked() + 2;

@@ -53,8 +53,6 @@ public class LevelMenuVisuals : MonoBehaviour
     /// </summary>
     private void InitJointAndStars()
     {
-        Color ImageColor = Color.white;
-
         if (levelObject.Percentaje >= 1f)
         {
             GetComponent<Image>().sprite = sp_lvlCompleted;

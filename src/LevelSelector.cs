@@ -52,8 +52,6 @@ public class LevelSelector : MonoBehaviour {
     public void OpenLevelInfo(LevelObject level) {
         //check if unlocked 
 
-        int lvlsUnlocked = GameManager.Instance.GetLevelsUnlocked();
-
         if (!level.unlocked) {
             //inicializamos y lanzamos UI para comprar.
             Debug.Log("BUY");

@@ -112,8 +112,7 @@ public class SelfAds : MonoBehaviour {
             int random = UnityEngine.Random.Range(0, adsSelected.Count);
             Debug.Log("Selected Ad:" + adsSelected[random] + ", " + adArray[adsSelected[random]][NAME]);
             adName = adArray[adsSelected[random]][NAME];
-            string SO = string.Empty;
-            SO = "ANDROID";
+            string SO = "ANDROID";
             // We aument the number of times that the ad is selectedW
             StartCoroutine(InsertIntoSelfAds(gameName, adName, SO));
 
@@ -216,8 +215,7 @@ public class SelfAds : MonoBehaviour {
     /// </summary>
     public void OnClick()
     {
-        string SO = string.Empty;
-        SO = "ANDROID";
+        string SO = "ANDROID";
         Application.OpenURL(linkAndroid);
         StartCoroutine(InsertIntoSelfAdsDownload(gameName, adName, SO));
     }
